@@ -1468,6 +1468,18 @@ namespace ObteVan
                 }
 
         }
+        /// <summary>
+        /// Fills each row's score text, zero-padded as in play, and its name scale. A name wider
+        /// than its column, from the left margin at 128 to the right edge at 540, is shrunk to fit.
+        /// </summary>
+        private void Highscores_Init()
+        {
+            for (int ix = 0; ix < Highscore.Score.Length; ix++)
+            {
+                Highscore.Display[ix] = Highscore.Score[ix].Score.ToString("00000");
+                Highscore.Scale[ix] = Math.Min(0.75f, (540 - 128) / Font.MeasureString(Highscore.Score[ix].Name).X);
+            }
+        }
         private void Highscores_Draw()
         {
             spriteBatch.Draw(image_highscores, Vector2.Zero, Color.White);

@@ -1,6 +1,6 @@
 namespace ObteVan {
         //setup options
-        enum type_type { None, Video, Picture }
+        public enum type_type { None, Video, Picture }
         /// <summary>
         /// The game's screens, with Load as the first member and so the default value of a state
         /// field.

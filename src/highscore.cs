@@ -11,6 +11,7 @@ namespace ObteVan
 {
     public class highscore
     {
+        public bool Active;                                     //icon state
         /// <summary>
         /// Ten slots, kept sorted with the highest first. Slots are null until Init_Game fills
         /// them.
