@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using game::Microsoft.Xna.Framework.GamerServices;
 using game::ObteVan;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -151,9 +152,19 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void TheTrialIgnoresMediumAndStopsAtBuyGame()
+    public void TheTrialIgnoresMediumAndSendsUnlockAndBuyGameToTheMarketplace()
     {
         ToMenu();
+        Gamer.SignedInGamers[PlayerIndex.One].Privileges.AllowPurchaseContent = false;
+        Press(Keys.Up);
+        Press(Keys.A);
+        Assert.Equal("MESSAGE FOR PLAYER 1", Get<error>("Error").Title);
+        RunUntil(() => !Get<error>("Error").Show);
+        Gamer.SignedInGamers[PlayerIndex.One].Privileges.AllowPurchaseContent = true;
+        Press(Keys.A);
+        Assert.Equal(0, Get<int>("Menu_Selection"));
+        Assert.True(Guide.IsTrialMode);
+
         Press(Keys.Down);
         Press(Keys.A);
         Frames(40);

@@ -68,7 +68,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void AGuestProfileIsRefused()
+    public void TheProfileCheckRefusesAGuestAndOpensSignInForNoProfile()
     {
         Gamer.SignedInGamers[PlayerIndex.One].IsGuest = true;
         ToTitle();
@@ -77,6 +77,12 @@ public class TitleTests : GameTest
         Assert.Equal("Guest Profile", Get<error>("Error").Title);
         Assert.True(Get<bool>("Press_Start"));
         Assert.False(Get<bool>("DataLoaded"));
+
+        Gamer.SignedInGamers[PlayerIndex.One] = null;
+        Press(Keys.Enter);
+        RunUntil(() => State == "Title");
+        Assert.True(Get<bool>("Press_Start"));
+        Assert.False(Gamer.SignedInGamers[PlayerIndex.One].IsGuest);
     }
 
     [Fact]
