@@ -9,8 +9,6 @@ namespace Microsoft.Xna.Framework.Media
 {
     public sealed class Video
     {
-        public int Width { get; internal set; }
-        public int Height { get; internal set; }
         internal Texture2D Frame;
     }
 
@@ -22,10 +20,8 @@ namespace Microsoft.Xna.Framework.Media
     {
         protected override Video Read(ContentReader input, Video existingInstance)
         {
-            Video video = new Video { Width = input.ReadInt32(), Height = input.ReadInt32() };
             IGraphicsDeviceService graphics = (IGraphicsDeviceService)input.ContentManager.ServiceProvider.GetService(typeof(IGraphicsDeviceService));
-            video.Frame = new Texture2D(graphics.GraphicsDevice, video.Width, video.Height);
-            return video;
+            return new Video { Frame = new Texture2D(graphics.GraphicsDevice, input.ReadInt32(), input.ReadInt32()) };
         }
     }
 
