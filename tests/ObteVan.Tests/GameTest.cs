@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
     protected readonly string Saves = Path.Combine(Path.GetTempPath(), "obtevan-" + Guid.NewGuid());
     protected bool Exited;
 
+    protected string SaveFile => Path.Combine(Saves, "ObteVan", "ObteVan_Save", "ObteVan_Save.sav");
+
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Saves);

@@ -34,7 +34,7 @@ public class PlayTests : GameTest
     {
         for (int ix = 0; ix < 200; ix++)
         {
-            Microsoft.Xna.Framework.Vector2 grid = Get<select>("Select").Grid;
+            Vector2 grid = Get<select>("Select").Grid;
             if (grid.X == to.X && grid.Y == to.Y) break;
             GamePad.Pressed = new[] { grid.X < to.X ? Keys.Right : grid.X > to.X ? Keys.Left : Keys.None, grid.Y < to.Y ? Keys.Down : grid.Y > to.Y ? Keys.Up : Keys.None };
             Frames(1);
@@ -255,7 +255,7 @@ public class PlayTests : GameTest
         RunUntil(() => State == "Highscores");
         score first = Get<highscore>("Highscore").Score[0];
         Assert.Equal(("A NAME LONGER T", points, difficulty.Medium), (first.Name, first.Score, first.Difficulty));
-        Assert.Contains("<Name>A NAME LONGER T</Name>", File.ReadAllText(Path.Combine(Saves, "ObteVan", "ObteVan_Save", "ObteVan_Save.sav")));
+        Assert.Contains("<Name>A NAME LONGER T</Name>", File.ReadAllText(SaveFile));
 
         Press(Keys.B);
         RunUntil(() => State == "Title");

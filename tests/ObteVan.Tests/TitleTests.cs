@@ -11,8 +11,6 @@ using Xunit;
 
 public class TitleTests : GameTest
 {
-    private string SaveFile => Path.Combine(Saves, "ObteVan", "ObteVan_Save", "ObteVan_Save.sav");
-
     private void WriteSave(params (string Name, int Score, difficulty Difficulty)[] rows)
     {
         Game1.SaveGameData data = new Game1.SaveGameData();
