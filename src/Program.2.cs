@@ -9,6 +9,7 @@ namespace ObteVan {
         public enum difficulty { Easy, Medium, Hard }
 
         //load game
+#if !(WINDOWS || XBOX)
         static class Program {
                 /// <summary>
                 /// The main entry point for the application.
@@ -20,4 +21,5 @@ namespace ObteVan {
                                 Game.Run();
                 }
         }
+#endif
 }
