@@ -1784,19 +1784,19 @@ namespace ObteVan
         //save
         private void SaveData()
         {
-            // Opens the container in a blocking way, replaces the file and writes the XML. Any
-            // failure is silently dropped.
+            // Opens the container in a blocking way, replaces the file and writes the XML. A
+            // failure closes the file and the container and is shown in a message box.
             try
             {
                 IAsyncResult result = Storage_Device.BeginOpenContainer(File_Name, null, null);
                 result.AsyncWaitHandle.WaitOne();
-                StorageContainer container = Storage_Device.EndOpenContainer(result);
+                using StorageContainer container = Storage_Device.EndOpenContainer(result);
                 result.AsyncWaitHandle.Close();
                 string filename = File_Name + ".sav";
 
                 if (container.FileExists(filename)) container.DeleteFile(filename);
 
-                System.IO.Stream file = container.CreateFile(filename);
+                using System.IO.Stream file = container.CreateFile(filename);
                 System.Xml.Serialization.XmlSerializer SGD = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
 
                 // The live scores are copied into the serialised object just before writing.
@@ -1806,7 +1806,10 @@ namespace ObteVan
                 file.Close();
                 container.Dispose();
             }
-            catch { }
+            catch
+            {
+                Error_Call((PlayerIndex)Primary_Pad, "Save Failed", "Your highscores could not be saved to the Storage Device", new List<string> { "Ok" }, MessageBoxIcon.Warning);
+            }
         }
 
         //load
@@ -1838,6 +1841,7 @@ namespace ObteVan
                         // With no file, default scores are used and a save is requested, which
                         // overwrites this empty file 30 frames later.
                         System.IO.Stream file = Storage_Container.CreateFile(filename);
+                        file.Close();
 
                         Create_Set();
                         SaveGameRequested = 30;
@@ -1847,7 +1851,7 @@ namespace ObteVan
                         return;
                     }
 
-                    System.IO.Stream stream = Storage_Container.OpenFile(filename, System.IO.FileMode.Open);
+                    using System.IO.Stream stream = Storage_Container.OpenFile(filename, System.IO.FileMode.Open);
                     System.Xml.Serialization.XmlSerializer deserialize = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
                     savegamedata = (SaveGameData)deserialize.Deserialize(stream);
 
@@ -1872,6 +1876,7 @@ namespace ObteVan
                 }
                 else
                 {
+                    Storage_Container.Dispose();
                     Error_Call((PlayerIndex)Primary_Pad, "Save Corrupt", "Your SAVE file may have become corrupted.  Return to the Dashboard and delete " + File_Name + " from your Storage Device", new List<string> { "Ok" }, MessageBoxIcon.Warning);
                 }
                 Press_Start = true;
