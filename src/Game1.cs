@@ -1002,7 +1002,7 @@ namespace ObteVan
                                     if (Tile[ix, iy].Type == type_type.Picture && !Tile[ix, iy].Crossed && !Tile[ix, iy].Right)
                                     {
                                         if (Tile[ix, iy].Num == Select.Video)
-                                        { Tile[ix, iy].Right = true; Tile[ix, iy].Counter = Tile[ix, iy].Counter_Max; Tile[ix, iy].Fade = Tile[ix, iy].Fade_Max; }
+                                        { Tile[ix, iy].Right = true; Tile[ix, iy].Timed_Out = true; Tile[ix, iy].Counter = Tile[ix, iy].Counter_Max; Tile[ix, iy].Fade = Tile[ix, iy].Fade_Max; }
                                     }
                                 }
 
@@ -1182,7 +1182,7 @@ namespace ObteVan
                             if (Tile[ix, iy].Counter == 0)
                             {
                                 if (Tile[ix, iy].Crossed) MySoundBank.PlayCue("boom");
-                                else if (Timer > 0)
+                                else if (Timer > 0 && !Tile[ix, iy].Timed_Out)
                                 {
                                     Right_Position = new Vector2(ix * 140 + 607, iy * 140 + 154);
                                     Right_Counter = Right_Counter_Max;
@@ -1319,9 +1319,9 @@ namespace ObteVan
                     for (int ix = 0; ix < 4; ix++)
                     {
                         if (Tile[ix, iy].Crossed) spriteBatch.Draw(image_cross, new Vector2(ix * 140 + 607, iy * 140 + 154), null, Color.White, 0, new Vector2(image_cross.Width / 2, image_cross.Height / 2), MathHelper.Lerp(1, 4, Tile[ix, iy].Counter / Tile[ix, iy].Counter_Max), SpriteEffects.None, 0);
-                        // A Right tile while Timer is 0 is one revealed by timeout, so it is drawn
-                        // as a faint cross instead of a check.
-                        if (Tile[ix, iy].Right) if (Timer == 0) spriteBatch.Draw(image_cross, new Vector2(ix * 140 + 607, iy * 140 + 154), null, Color.White * 0.5f, 0, new Vector2(image_cross.Width / 2, image_cross.Height / 2), MathHelper.Lerp(1, 4, Tile[ix, iy].Counter / Tile[ix, iy].Counter_Max), SpriteEffects.None, 0); else spriteBatch.Draw(image_right, new Vector2(ix * 140 + 607, iy * 140 + 154), null, Color.White, 0, new Vector2(image_right.Width / 2, image_right.Height / 2), MathHelper.Lerp(1, 4, Tile[ix, iy].Counter / Tile[ix, iy].Counter_Max), SpriteEffects.None, 0);
+                        // A Right tile revealed by timeout is drawn as a faint cross instead of a
+                        // check.
+                        if (Tile[ix, iy].Right) if (Tile[ix, iy].Timed_Out) spriteBatch.Draw(image_cross, new Vector2(ix * 140 + 607, iy * 140 + 154), null, Color.White * 0.5f, 0, new Vector2(image_cross.Width / 2, image_cross.Height / 2), MathHelper.Lerp(1, 4, Tile[ix, iy].Counter / Tile[ix, iy].Counter_Max), SpriteEffects.None, 0); else spriteBatch.Draw(image_right, new Vector2(ix * 140 + 607, iy * 140 + 154), null, Color.White, 0, new Vector2(image_right.Width / 2, image_right.Height / 2), MathHelper.Lerp(1, 4, Tile[ix, iy].Counter / Tile[ix, iy].Counter_Max), SpriteEffects.None, 0);
                     }
 
                 if (Guess_Stage == 0 || Guess_Stage == 2)

@@ -19,6 +19,7 @@ namespace ObteVan
         public bool Crossed;
         public bool Selected;
         public bool Right;
+        public bool Timed_Out;
 
         public type_type Type;
         public int Num;
