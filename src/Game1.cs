@@ -1539,7 +1539,7 @@ namespace ObteVan
                     {
                         // The keyboard call can throw if the Guide is busy. The catch drops the
                         // entry and falls through to the title screen.
-                        if (Gamer.SignedInGamers[(PlayerIndex)Primary_Pad] == null) Highscore.Keyboard_Result = Guide.BeginShowKeyboardInput((PlayerIndex)Primary_Pad, "NEW HIGHSCORE!", "Enter Name", "Player " + Primary_Pad, null, null);
+                        if (Gamer.SignedInGamers[(PlayerIndex)Primary_Pad] == null) Highscore.Keyboard_Result = Guide.BeginShowKeyboardInput((PlayerIndex)Primary_Pad, "NEW HIGHSCORE!", "Enter Name", "Player " + (Primary_Pad + 1), null, null);
                         else Highscore.Keyboard_Result = Guide.BeginShowKeyboardInput((PlayerIndex)Primary_Pad, "NEW HIGHSCORE!", "Enter Name", Gamer.SignedInGamers[(PlayerIndex)Primary_Pad].Gamertag, null, null);
                     }
                     catch
@@ -1552,7 +1552,7 @@ namespace ObteVan
                         string Name = Guide.EndShowKeyboardInput(Highscore.Keyboard_Result);
                         if (Name == null)
                         {
-                            if (Gamer.SignedInGamers[(PlayerIndex)Primary_Pad] == null) Name = "Player " + Primary_Pad;
+                            if (Gamer.SignedInGamers[(PlayerIndex)Primary_Pad] == null) Name = "Player " + (Primary_Pad + 1);
                             else Name = Gamer.SignedInGamers[(PlayerIndex)Primary_Pad].Gamertag;
                         }
                         // Names are cut to 15 characters so that they fit the table column.
@@ -1742,7 +1742,7 @@ namespace ObteVan
                         {
                             // The Guide allows one box at a time. If opening throws, Requested
                             // stays true and the call is retried next frame.
-                            Error.Result = Guide.BeginShowMessageBox(Error.Player, Error.Title, Error.Text, Error.Buttons, 0, MessageBoxIcon.Alert, null, null);
+                            Error.Result = Guide.BeginShowMessageBox(Error.Player, Error.Title, Error.Text, Error.Buttons, 0, Error.Alert, null, null);
                             Error.Requested = false;
                         }
                         catch { }
