@@ -140,7 +140,7 @@ namespace ObteVan
             FadeScreen();
             // Overlay alpha is Fade/Fade_Speed. With Fade_Speed 15, Fade 5 gives about one third
             // black.
-            if (Fade > 0) spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0) * MathHelper.Lerp(0, 1, (float)Fade / (float)Fade_Speed));
+            if (Fade > 0) spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), Color.Black * MathHelper.Lerp(0, 1, (float)Fade / Fade_Speed));
 
             spriteBatch.End();
 
@@ -835,7 +835,7 @@ namespace ObteVan
             int y = 300;
             int Row1_Y = 154;
 
-            spriteBatch.Draw(image_sdg_back, Vector2.Zero, new Color(255, 255, 255, 255));
+            spriteBatch.Draw(image_sdg_back, Vector2.Zero, Color.White);
             spriteBatch.Draw(image_sdg_coin, new Vector2(640, 467), null, Color.White, MathHelper.ToRadians(Coin), new Vector2(image_sdg_coin.Width / 2, image_sdg_coin.Height / 2), 1, SpriteEffects.None, 0);
             spriteBatch.Draw(image_sdg_logo, new Vector2(640, 467), null, Color.White, 0, new Vector2(image_sdg_logo.Width / 2, image_sdg_logo.Height / 2), 1, SpriteEffects.None, 0);
             spriteBatch.Draw(image_sdg_bar, new Vector2(640 - image_sdg_bar.Width / 2, 72), Color.White);
@@ -848,12 +848,12 @@ namespace ObteVan
             for (int ix = 0; ix < image_covers.Length; ix++)
                 if (SDG.Move_Duration > 0)
                 {
-                    if (ix == SDG.Image) spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), MathHelper.Lerp(0.25f - (float)0.0001 * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), 0.3f, (float)SDG.Move_Duration / (float)SDG.Duration_Max), SpriteEffects.None, 0);
-                    else if (SDG.Move_Amount < 0 && ix == SDG.Image + 1) spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (float)0.0001 * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), (float)SDG.Move_Duration / (float)SDG.Duration_Max), SpriteEffects.None, 0);
-                    else if (SDG.Move_Amount > 0 && ix == SDG.Image - 1) spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (float)0.0001 * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), (float)SDG.Move_Duration / (float)SDG.Duration_Max), SpriteEffects.None, 0);
-                    else spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), 0.25f - (float)0.0001 * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), SpriteEffects.None, 0);
+                    if (ix == SDG.Image) spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), MathHelper.Lerp(0.25f - 0.0001f * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), 0.3f, (float)SDG.Move_Duration / SDG.Duration_Max), SpriteEffects.None, 0);
+                    else if (SDG.Move_Amount < 0 && ix == SDG.Image + 1) spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), (float)SDG.Move_Duration / SDG.Duration_Max), SpriteEffects.None, 0);
+                    else if (SDG.Move_Amount > 0 && ix == SDG.Image - 1) spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), (float)SDG.Move_Duration / SDG.Duration_Max), SpriteEffects.None, 0);
+                    else spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), 0.25f - 0.0001f * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), SpriteEffects.None, 0);
                 }
-                else spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), 0.25f - (float)0.0001 * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), SpriteEffects.None, 0);
+                else spriteBatch.Draw(image_covers[ix], new Vector2(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[ix].Width / 2, image_covers[ix].Height / 2), 0.25f - 0.0001f * Math.Abs(640 + ix * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), SpriteEffects.None, 0);
 
             // The selected cover is drawn again on top at 0.3 so that it overlaps its neighbours.
             if (SDG.Move_Duration == 0) spriteBatch.Draw(image_covers[SDG.Image], new Vector2(640, y), null, Color.White, 0, new Vector2(image_covers[SDG.Image].Width / 2, image_covers[SDG.Image].Height / 2), 0.3f, SpriteEffects.None, 0);
@@ -865,7 +865,7 @@ namespace ObteVan
                 if (SDG.Move_Speed < 0) i = SDG.Image + 1; else i = SDG.Image - 1;
                 if (i < 0) i = image_covers.Length - 1;
                 if (i > image_covers.Length - 1) i = 0;
-                spriteBatch.Draw(image_covers[i], new Vector2(640 + i * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (float)0.0001 * Math.Abs(640 + i * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), (float)SDG.Move_Duration / (float)SDG.Duration_Max), SpriteEffects.None, 0);
+                spriteBatch.Draw(image_covers[i], new Vector2(640 + i * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs(640 + i * SDG.Duration_Max - SDG.Image * SDG.Duration_Max + SDG.Move_Amount - 640), (float)SDG.Move_Duration / SDG.Duration_Max), SpriteEffects.None, 0);
             }
 
             for (int ix = 0; ix < image_covers.Length; ix++)
