@@ -964,20 +964,19 @@ namespace ObteVan
                         player.Play(Vid[Select.Video]);
                         Timer = Timer_Max;
 
-                        int ix;
-                        int A = 0;
+                        int Open_Pictures = 0;
                         for (int iy = 0; iy < 4; iy++)
-                            for (ix = 0; ix < 4; ix++)
-                                if (Tile[ix, iy].Type == type_type.Picture && !Tile[ix, iy].Right) A++;
+                            for (int ix = 0; ix < 4; ix++)
+                                if (Tile[ix, iy].Type == type_type.Picture && !Tile[ix, iy].Right) Open_Pictures++;
 
                         // 120 frames per open picture. Timer_Inc spreads the Easy hint crossings
                         // evenly. For example, with 5 open pictures the timer is 600 and Timer_Inc
                         // is 150.
-                        Timer_Max = A * 120;
+                        Timer_Max = Open_Pictures * 120;
                         Timer = Timer_Max;
-                        // If only one picture is left, A-1 is 0 and this float division gives
-                        // infinity, so no hint crossing is ever reached.
-                        Timer_Inc = Timer_Max / (A - 1);
+                        // If only one picture is left, Open_Pictures - 1 is 0 and this float
+                        // division gives infinity, so no hint crossing is ever reached.
+                        Timer_Inc = Timer_Max / (Open_Pictures - 1);
                         Timer_Cross = Timer_Max - Timer_Inc;
                     }
                 }
@@ -1593,11 +1592,10 @@ namespace ObteVan
         /// </summary>
         private void Update_Score_Display()
         {
-            string A = Score.ToString();
-            int AL = A.Length;
+            string Digits = Score.ToString();
             Score_Display = "00000";
-            Score_Display = Score_Display.Remove(Score_Display.Length - AL, AL);
-            Score_Display += A;
+            Score_Display = Score_Display.Remove(Score_Display.Length - Digits.Length, Digits.Length);
+            Score_Display += Digits;
         }
 
         private void Draw_Main_Menu_Short()
@@ -1797,12 +1795,12 @@ namespace ObteVan
                 if (container.FileExists(filename)) container.DeleteFile(filename);
 
                 using System.IO.Stream file = container.CreateFile(filename);
-                System.Xml.Serialization.XmlSerializer SGD = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
+                System.Xml.Serialization.XmlSerializer serialize = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
 
                 // The live scores are copied into the serialised object just before writing.
                 Save_Set();
 
-                SGD.Serialize(file, savegamedata);
+                serialize.Serialize(file, savegamedata);
                 file.Close();
                 container.Dispose();
             }
