@@ -1567,8 +1567,7 @@ namespace ObteVan
                             for (int ix = 0; ix < Highscore.Score.Length; ix++) Order.Add(Highscore.Score[ix]);
 
                             //Sorts board because only lowest item is changed
-                            Comparison<score> c = (s1, s2) => s2.Score.CompareTo(s1.Score);
-                            Order.Sort(c);
+                            Order.Sort((s1, s2) => s2.Score.CompareTo(s1.Score));
 
                             for (int ix = 0; ix < Highscore.Score.Length; ix++)
                                 Highscore.Score[ix] = Order[ix];
@@ -1838,8 +1837,7 @@ namespace ObteVan
                     {
                         // With no file, default scores are used and a save is requested, which
                         // overwrites this empty file 30 frames later.
-                        System.IO.Stream file = Storage_Container.CreateFile(filename);
-                        file.Close();
+                        Storage_Container.CreateFile(filename).Close();
 
                         Create_Set();
                         SaveGameRequested = 30;
